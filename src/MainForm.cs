@@ -67,7 +67,10 @@ namespace RenbeRio
             players = AddLabel(statusRow, null, 10, FontStyle.Regular);
             tilesRow = Row(home);
             for (int i = 0; i < tiles.Length; i++)
+            {
                 tiles[i] = AddLabel(tilesRow, null, 10, FontStyle.Bold);
+                tiles[i].Margin = new Padding(3, 3, 40, 3);
+            }
             SetTiles(new[] { "—", "—", "—" });
             AddLabel(home, K("modes"), 11, FontStyle.Bold);
             row = Row(home);
@@ -249,7 +252,6 @@ namespace RenbeRio
             {
                 string value = values[i], key = keys[i];
                 Bind(tiles[i], () => value + "\n" + Lang.Get(key));
-                tiles[i].Margin = new Padding(3, 3, 40, 3);
             }
         }
 
