@@ -196,13 +196,13 @@ namespace RenbeRio
                     // Only two-letter, supported language suffixes count. Non-string values are
                     // ignored, and a later key that differs only in case overwrites an earlier
                     // one.
-                    Match mm = Regex.Match(kv.Key, @"^(baslik|altBaslik|ustYazi)_([a-z]{2})$", RegexOptions.IgnoreCase);
-                    if (!mm.Success) continue;
+                    Match m = Regex.Match(kv.Key, @"^(baslik|altBaslik|ustYazi)_([a-z]{2})$", RegexOptions.IgnoreCase);
+                    if (!m.Success) continue;
                     string text = kv.Value as string;
                     if (text == null) continue;
-                    string lang = mm.Groups[2].Value.ToLowerInvariant();
+                    string lang = m.Groups[2].Value.ToLowerInvariant();
                     if (!Lang.IsSupported(lang)) continue;
-                    Localized[mm.Groups[1].Value + "_" + lang] = text.Trim();
+                    Localized[m.Groups[1].Value + "_" + lang] = text.Trim();
                 }
 
                 if ((s = Json.Str(d, "animasyon")) != null)
