@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -192,8 +193,8 @@ namespace RenbeRio
         /// <summary>
         /// Çeviri sırası Codes ile aynı olmalı: tr, en, de, az, ru, fr.
         /// </summary>
-        private static readonly System.Collections.Generic.Dictionary<string, string[]> Table =
-            new System.Collections.Generic.Dictionary<string, string[]>
+        private static readonly Dictionary<string, string[]> Table =
+            new Dictionary<string, string[]>
         {
             // ----- Karşılama / anlatım -----
             { "headline", new[] {
